@@ -1,0 +1,9 @@
+namespace VideoOS.Keyboards.KeyboardPluginBase
+{
+    public enum PlayTypes
+    {
+        PlayStop,
+        Forward,
+        Reverse
+    }
+}

@@ -1,0 +1,8 @@
+namespace VideoOS.Keyboards.KeyboardPluginBase
+{
+    public enum PresetTypes
+    {
+        SetPreset,
+        GotoPreset
+    }
+}

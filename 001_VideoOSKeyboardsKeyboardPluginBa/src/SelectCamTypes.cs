@@ -1,0 +1,9 @@
+namespace VideoOS.Keyboards.KeyboardPluginBase
+{
+    public enum SelectCamTypes
+    {
+        SelectCam,
+        PreviousCam,
+        NextCam
+    }
+}

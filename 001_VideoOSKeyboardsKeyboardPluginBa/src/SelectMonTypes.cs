@@ -1,0 +1,9 @@
+namespace VideoOS.Keyboards.KeyboardPluginBase
+{
+    public enum SelectMonTypes
+    {
+        SelectMon,
+        PreviousMon,
+        NextMon
+    }
+}

@@ -1,0 +1,12 @@
+namespace VideoOS.Keyboards.KeyboardPluginBase
+{
+    public enum SequenceTypes
+    {
+        Begin,
+        End,
+        Next,
+        Previous,
+        PreviousSequence,
+        NextSequence
+    }
+}

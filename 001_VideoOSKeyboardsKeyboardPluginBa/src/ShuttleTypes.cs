@@ -1,0 +1,8 @@
+namespace VideoOS.Keyboards.KeyboardPluginBase
+{
+    public enum ShuttleTypes
+    {
+        ShuttleUp,
+        ShuttleDown
+    }
+}
