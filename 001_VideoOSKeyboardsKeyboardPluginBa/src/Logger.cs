@@ -22,6 +22,11 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
 			Log(nameofClass, false, nameofMethod, msg);
 		}
 
+		public static void LogException(string message, Exception ex)
+		{
+			LogException(string.Empty, message, ex);
+		}
+
 		public static void LogException(string nameofClass, string nameofMethod, Exception ex)
 		{
             LogError(nameofClass, nameofMethod, ex.Message);

@@ -328,7 +328,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
             {
                 try
                 {
-                    Configuration cf =
+                    System.Configuration.Configuration cf =
                         ConfigurationManager.OpenExeConfiguration(configPath);
                     return cf.AppSettings.Settings[key].Value;
                 }

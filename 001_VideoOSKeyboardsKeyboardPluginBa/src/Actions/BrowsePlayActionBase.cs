@@ -114,7 +114,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
             ControllerManager sel = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
 
             //only handle in PlayBack mode
-            if (sel.ApplicationController.ApplicationMode != ApplicationController.ApplicationModeType.PlayBack)
+            if (sel.ApplicationController.ApplicationMode != ApplicationController.ApplicationModeType.Playback)
                 return;
 
             // The speed is computed only after the playback-mode check has passed.

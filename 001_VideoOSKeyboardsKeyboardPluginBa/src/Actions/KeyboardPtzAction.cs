@@ -7,6 +7,7 @@ using VideoOS.RemoteClient.Application.Common;
 using VideoOS.RemoteClient.Application.Controllers;
 using VideoOS.RemoteClient.Application.Data;
 using VideoOS.RemoteClient.Application.Data.ContentTypes;
+using VideoOS.RemoteClient.Application.Data.ContentTypes.CameraContentType;
 using VideoOS.Shared.ServerAPI;
 
 

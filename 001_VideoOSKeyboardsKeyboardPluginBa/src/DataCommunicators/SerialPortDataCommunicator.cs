@@ -109,7 +109,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
 
                 if (_serialPort.IsOpen)
                 {
-                    OnConnectionStateChanged(ConnectionState.Opened);
+                    OnConnectionStateChanged(ConnectionState.Connected);
                     return true;
                 }
             }
@@ -140,7 +140,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                 if (_serialPort != null && _serialPort.IsOpen)
                 {
                     _serialPort.Close();
-                    OnConnectionStateChanged(ConnectionState.Closed);
+                    OnConnectionStateChanged(ConnectionState.Disconnected);
                     return true;
                 }
             }

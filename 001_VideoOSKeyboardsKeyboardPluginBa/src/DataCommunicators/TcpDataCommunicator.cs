@@ -90,7 +90,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                     base.LogDebug("Connect(): TcpClient instance is created.");
                     _stream = _tcpClient.GetStream();
                     _stream.ReadTimeout = 1000 * 60 * 60;//Timeout: 60min
-                    OnConnectionStateChanged(ConnectionState.CONNECTED);
+                    OnConnectionStateChanged(ConnectionState.Connected);
 
                     BeginRead();
                 }
@@ -232,7 +232,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                 flag = true;
             }
 
-            OnConnectionStateChanged(ConnectionState.DISCONNECTED);
+            OnConnectionStateChanged(ConnectionState.Disconnected);
             return flag;
         }
      

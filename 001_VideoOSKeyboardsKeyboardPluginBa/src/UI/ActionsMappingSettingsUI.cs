@@ -436,7 +436,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
                 if (e.ColumnIndex == 3)
                 {
                     object oNum = _numberMappingsDataGridView.Rows[e.RowIndex].Cells[0].Value;
-                    if (oNum == null || string.IsNullOrEmpty(oNum.ToString()) || DialogResult.Yes == MessageBox.Show(this, StringResources.DeleteAsk, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                    if (oNum == null || string.IsNullOrEmpty(oNum.ToString()) || DialogResult.Yes == MessageBox.Show(this, string.Format(StringResources.DeleteAsk, oNum), string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         _numberMappingsDataGridView.Rows.Remove(_numberMappingsDataGridView.Rows[e.RowIndex]);
                         CommitEditToDataGridView(_numberMappingsDataGridView);

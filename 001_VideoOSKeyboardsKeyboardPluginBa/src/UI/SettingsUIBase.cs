@@ -37,6 +37,33 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
             }
         }
 
+        /// <summary>
+        /// Lays the controls out in a titled box, one row each behind its label, and sizes the
+        /// page to fit them.
+        /// </summary>
+        protected void AddSettingRows(string title, string[] labels, Control[] controls)
+        {
+            GroupBox groupBox = new GroupBox();
+            groupBox.Text = title;
+            groupBox.Dock = DockStyle.Fill;
+            TableLayoutPanel table = new TableLayoutPanel();
+            table.ColumnCount = 2;
+            table.Dock = DockStyle.Fill;
+            for (int i = 0; i < labels.Length; i++)
+            {
+                Label label = new Label();
+                label.Text = labels[i];
+                label.AutoSize = true;
+                label.Anchor = AnchorStyles.Left;
+                table.Controls.Add(label, 0, i);
+                controls[i].Anchor = AnchorStyles.Left | AnchorStyles.Right;
+                table.Controls.Add(controls[i], 1, i);
+            }
+            groupBox.Controls.Add(table);
+            Controls.Add(groupBox);
+            Height = labels.Length * 29 + 30;
+        }
+
         #region ISettingUI implementation
 
         public virtual void Init(KeyboardPluginConfigurationBase config)

@@ -32,9 +32,9 @@ namespace VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec
             }
         }
 
-        protected override void HandleData()
+        protected override void HandleRawData(object received)
         {
-            string readString = ReadDataString();
+            string readString = received as string;
             AppendData(readString);
             try
             {
