@@ -21,6 +21,7 @@ namespace KeyboardPlugins.Tests
     public static class TestClient
     {
         public static readonly ControllerManager Manager = Create();
+        private static int _logMark;
 
         private static ControllerManager Create()
         {
@@ -55,12 +56,14 @@ namespace KeyboardPlugins.Tests
             Manager.ServerCommandController.PtzMoves.Clear();
             Global.SelectedCameraNr = -1;
             Global.SelectedViewNr = -1;
+            _logMark = ClientLog.Lines.Length;
             return viewItem;
         }
 
+        /// <summary>Whether the client logged the line since the last Reset.</summary>
         public static bool Logged(string line)
         {
-            return ClientLog.Lines.Contains(line);
+            return ClientLog.Lines.Skip(_logMark).Contains(line);
         }
 
         /// <summary>Joins a communicator to a DataHandler as KeyboardPluginWorker does.</summary>
