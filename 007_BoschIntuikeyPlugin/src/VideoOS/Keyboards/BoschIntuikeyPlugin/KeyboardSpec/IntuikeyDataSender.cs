@@ -373,6 +373,14 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
 		}
 
         /// <summary>
+        /// Called by the plugin worker after every handled key.
+        /// </summary>
+        public override void SendData(string msg, KeyCommandBase command)
+        {
+            DisplayStatusString(msg, command);
+        }
+
+        /// <summary>
         /// Shows the input on the first status line, then the command name at y=15 and its action
         /// name at y=25.
         /// </summary>
@@ -418,11 +426,11 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
                 DisplayStatusString(input, 5);
                 if (input.Length > 20)
 			    {
-			        input = input.Substring(21);
+			        input = input.Substring(20);
                     DisplayStatusString(input, 15);
                     if (input.Length > 20)
 			        {
-                        input = input.Substring(21);
+                        input = input.Substring(20);
                         DisplayStatusString(input, 25);
                     }
 			    }
@@ -594,10 +602,17 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
         private void ProcessData()
         {
             MessageInfo actualMi;
-            // Each call extracts at most one complete frame. Any bytes in front of it are
-            // discarded along with it.
-            int startPrefix = GetValidDataIndex(out actualMi);
-            if( startPrefix < 0 || actualMi.Msg == null || actualMi.Msg.Length < 4)
+            // Extracts every complete frame in the buffer, one after the other. Any bytes in
+            // front of a frame are discarded along with it.
+            while (GetValidDataIndex(out actualMi) > -1)
+            {
+                ProcessMessage(actualMi);
+            }
+        }
+
+        private void ProcessMessage(MessageInfo actualMi)
+        {
+            if (actualMi.Msg == null || actualMi.Msg.Length < 4)
             {
                 return;
             }

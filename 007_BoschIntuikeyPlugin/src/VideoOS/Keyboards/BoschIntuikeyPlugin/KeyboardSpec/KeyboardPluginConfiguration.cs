@@ -6,7 +6,6 @@ using VideoOS.Platform;
 using VideoOS.RemoteClient.Application;
 using VideoOS.RemoteClient.Application.Actions;
 using VideoOS.Keyboards.KeyboardPluginBase;
-using VideoOS.Keyboards.KeyboardPluginBase.Setup;
 
 namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
 {
@@ -51,7 +50,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
             get
             {
                 if (_dataCommunicator == null)
-                    _dataCommunicator = new BoschIntuikeyPlugin.DataCommunicator(this);
+                    _dataCommunicator = new KeyboardSpec.DataCommunicator(this);
                 return _dataCommunicator;
             }
             set { _dataCommunicator = value; }

@@ -1,0 +1,37 @@
+using System.Runtime.InteropServices;
+
+namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
+{
+    /// <summary>
+    /// Calls into the keyboard maker's terminal-mode library, which builds the frames sent to the
+    /// Intuikey and parses the packets received from it. Each call returns false when it fails.
+    /// </summary>
+    internal static class IntuikeyTerminalModeDLL
+    {
+        private const string LibraryName = "IntuikeyTerminalMode";
+
+        [DllImport(LibraryName)]
+        internal static extern bool ExitTerminalMode(ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool ClearSoftkeyDisplay(ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool ClearStatusDisplay(ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool SendAcknowledge(ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool DrawBoxOnSoftkey(byte x1, byte y1, byte x2, byte y2, ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool PrintSoftKey(CharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool PrintStatus(CharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
+
+        [DllImport(LibraryName)]
+        internal static extern bool ParseMessageInfoPacket(MessageInfo msgInfo, ref ResponseInfo responseInfo);
+    }
+}
