@@ -1,4 +1,3 @@
-using VideoOS.Platform.Data;
 using VideoOS.Keyboards.KeyboardPluginBase;
 using VideoOS.Keyboards.KeyboardPluginBase.PluginBase;
 using VideoOS.Keyboards.KeyboardPluginBase.ConfigBase;

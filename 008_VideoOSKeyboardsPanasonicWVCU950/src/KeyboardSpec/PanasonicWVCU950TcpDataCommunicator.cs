@@ -29,7 +29,7 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 
         protected override void OnConnectionStateChanged(int code)
         {
-            if (code == ConnectionCodes.Connected)
+            if (code == ConnectionState.Connected)
             {
                 string buzzer = KeyboardDataDisplayMessageFormatter.FormatToBuzzerMessage();
                 SendData(buzzer);
