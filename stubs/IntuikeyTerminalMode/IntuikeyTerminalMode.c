@@ -101,20 +101,20 @@ int PrintStatus(int charSet, unsigned char x, unsigned char y, const char *text,
 
 /* A key press carries the key code; a joystick movement the left, right, up, down, cw and ccw
  * deflections. */
-int ParseMessageInfoPacket(MessageInfo mi, ResponseInfo *ri)
+int ParseMessageInfoPacket(const MessageInfo *mi, ResponseInfo *ri)
 {
-    int len = mi.Msg[1];
-    if (mi.MsgLen < 4 || mi.Msg[0] != START_BYTE || mi.Msg[2] != (unsigned char)~mi.Msg[1] || mi.MsgLen != len + 3)
+    int len = mi->Msg[1];
+    if (mi->MsgLen < 4 || mi->Msg[0] != START_BYTE || mi->Msg[2] != (unsigned char)~mi->Msg[1] || mi->MsgLen != len + 3)
         return 0;
-    ri->MsgID = mi.Msg[3];
+    ri->MsgID = mi->Msg[3];
     if (ri->MsgID == KEY_PRESS) {
         if (len < 2)
             return 0;
-        ri->KeyCode = mi.Msg[4];
+        ri->KeyCode = mi->Msg[4];
     } else if (ri->MsgID == JOYSTICK_MOVEMENT) {
         if (len < 7)
             return 0;
-        memcpy(&ri->JoyInfo, mi.Msg + 4, sizeof ri->JoyInfo);
+        memcpy(&ri->JoyInfo, mi->Msg + 4, sizeof ri->JoyInfo);
     }
     return 1;
 }

@@ -31,7 +31,16 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
         [DllImport(LibraryName)]
         internal static extern bool PrintStatus(CharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
 
+        internal static bool ParseMessageInfoPacket(MessageInfo msgInfo, ref ResponseInfo responseInfo)
+        {
+            return ParseMessageInfoPacket(ref msgInfo, ref responseInfo);
+        }
+
+        /// <summary>
+        /// The packet goes by reference: Mono's marshalling of MessageInfo by value breaks the
+        /// runtime's thread state.
+        /// </summary>
         [DllImport(LibraryName)]
-        internal static extern bool ParseMessageInfoPacket(MessageInfo msgInfo, ref ResponseInfo responseInfo);
+        private static extern bool ParseMessageInfoPacket(ref MessageInfo msgInfo, ref ResponseInfo responseInfo);
     }
 }
