@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using VideoOS.Keyboards.KeyboardPluginBase;
 using VideoOS.Keyboards.KeyboardPluginBase.ConfigBase;
@@ -25,6 +26,8 @@ namespace KeyboardPlugins.Tests
 
         private static ControllerManager Create()
         {
+            // The options dialog plug-ins keep their property stores below this folder.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "keyboard-plugins-tests"));
             ControllerManager manager = new ControllerManager(new System.Windows.Forms.Control());
             for (int i = 1; i <= 12; i++)
             {

@@ -77,13 +77,13 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
                 if (dgvc.Visible) { viscols++; }
             }
 
-            // now set the width to 1/ columns
+            // now set the width to 1/ columns, but not below a column's minimum width
             int columnwidth = _genericMappingsDataGridView.Width / viscols;
 
             
             for (int i = 0; i < viscols-1; ++i)
             {
-                _genericMappingsDataGridView.Columns[i].Width = columnwidth;
+                _genericMappingsDataGridView.Columns[i].Width = Math.Max(columnwidth, _genericMappingsDataGridView.Columns[i].MinimumWidth);
             }
         }
 

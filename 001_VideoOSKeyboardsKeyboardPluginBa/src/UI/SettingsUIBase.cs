@@ -38,17 +38,19 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
         }
 
         /// <summary>
-        /// Lays the controls out in a titled box, one row each behind its label, and sizes the
-        /// page to fit them.
+        /// Lays the controls out in a titled box, one row each behind its label; the page takes the
+        /// height that they need.
         /// </summary>
         protected void AddSettingRows(string title, string[] labels, Control[] controls)
         {
             GroupBox groupBox = new GroupBox();
             groupBox.Text = title;
-            groupBox.Dock = DockStyle.Fill;
+            groupBox.Dock = DockStyle.Top;
+            groupBox.AutoSize = true;
             TableLayoutPanel table = new TableLayoutPanel();
             table.ColumnCount = 2;
-            table.Dock = DockStyle.Fill;
+            table.Dock = DockStyle.Top;
+            table.AutoSize = true;
             for (int i = 0; i < labels.Length; i++)
             {
                 Label label = new Label();
@@ -61,7 +63,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
             }
             groupBox.Controls.Add(table);
             Controls.Add(groupBox);
-            Height = labels.Length * 29 + 30;
+            AutoSize = true;
         }
 
         #region ISettingUI implementation
