@@ -71,11 +71,14 @@ namespace KeyboardPlugins.Tests
             {
                 Find<CheckBox>(page).Single().Checked = true;
                 Find<ComboBox>(Find<SerialCommunicationSettingsUI>(page).Single()).First().Text = "/dev/ttyUSB7";
+                // The page hands its configuration to the plug-in definition, then OK saves it.
+                ((KeyboardPluginSetupUserControl)page).RetrieveProperties();
+                KeyboardPluginConfigurationBase edited = keyboard.PluginConfig;
                 Options(keyboard).SaveChanges();
                 Options(keyboard).Close();
 
-                KeyboardPluginConfigurationBase saved = keyboard.PluginConfig;
-                Assert.True(SpinWait.SpinUntil(() => !ReferenceEquals(keyboard.PluginConfig, saved), 5000));
+                // The restart drops the edited configuration and loads the stored one.
+                Assert.True(SpinWait.SpinUntil(() => !ReferenceEquals(keyboard.PluginConfig, edited), 5000));
                 Assert.True(keyboard.PluginConfig.FlipTilt);
             }
             finally
