@@ -35,5 +35,16 @@ namespace KeyboardPlugins.Tests
             Assert.Equal("Application.ShowLive", loaded.GetActionNameByKeyName("7"));
             Assert.Equal("Browse.PlayStop", loaded.GetActionNameByKeyName("HOLD"));
         }
+
+        [Fact]
+        public void MappingWithoutDisplayTextTakesTheDisplayNameOfItsAction()
+        {
+            TestClient.Reset();
+            KeyboardPluginConfiguration config = new KeyboardPluginConfiguration();
+            config.Deserialize("<PelcoKBD300AKeyboard_Configuration><KeyActionMappings>" +
+                "<KeyActionMapping KeyName=\"F1\" ActionFullName=\"Browse.Next\" /></KeyActionMappings></PelcoKBD300AKeyboard_Configuration>");
+            Assert.Equal("Browse.Next", config.GetActionNameByKeyName("F1"));
+            Assert.Equal("Next", config.GetDisplayTextByKeyName("F1"));
+        }
     }
 }

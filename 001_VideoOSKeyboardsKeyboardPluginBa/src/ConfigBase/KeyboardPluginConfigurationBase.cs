@@ -329,7 +329,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
                             //if display text is empty then use the short title of the action as display text
                             if (string.IsNullOrWhiteSpace(actionDisplayText))
                             {
-                                action = GetActionByKeyName(keyName);
+                                action = Global.GetActionByName(actionFullName);
                                 if (action != null)
                                 {
                                     actionDisplayText = action.DisplayName;
