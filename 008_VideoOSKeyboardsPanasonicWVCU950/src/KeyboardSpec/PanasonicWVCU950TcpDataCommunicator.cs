@@ -24,7 +24,7 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 
 		protected override int HeartbeatIntervalInSeconds
 		{
-			get { return 15000; }
+			get { return 15; }
 		}
 
         protected override void OnConnectionStateChanged(int code)
