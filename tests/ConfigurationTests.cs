@@ -1,4 +1,5 @@
 using System.IO.Ports;
+using System.Xml;
 using VideoOS.Keyboards.KeyboardPluginBase.ConfigBase;
 using VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec;
 using Xunit;
@@ -34,6 +35,14 @@ namespace KeyboardPlugins.Tests
             Assert.Equal("Next", loaded.GetDisplayTextByKeyName("CAM"));
             Assert.Equal("Application.ShowLive", loaded.GetActionNameByKeyName("7"));
             Assert.Equal("Browse.PlayStop", loaded.GetActionNameByKeyName("HOLD"));
+
+            // Settings written again into the same section replace the earlier ones.
+            XmlDocument document = new XmlDocument();
+            XmlElement root = document.CreateElement("Settings");
+            serial.Serialize(document, root);
+            serial.PortName = "/dev/ttyUSB2";
+            serial.Serialize(document, root);
+            Assert.Equal("/dev/ttyUSB2", new SerialCommunicationSettings(root).PortName);
         }
 
         [Fact]

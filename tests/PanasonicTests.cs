@@ -4,7 +4,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using VideoOS.Keyboards.KeyboardPluginBase.ConfigBase;
+using VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators;
 using VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec;
 using VideoOS.RemoteClient.Application.Data.ContentTypes.CameraContentType;
 using Xunit;
@@ -53,6 +55,8 @@ namespace KeyboardPlugins.Tests
             int port = FreePort();
             ((TcpCommunicationSettings)communicator.DataCommunicatorSettings).PortNumber = port;
             TestClient.Join(config, communicator);
+            bool disconnected = false;
+            communicator.ConnectionStateChanged += (sender, e) => disconnected |= e.StateCode == ConnectionState.Disconnected;
             Assert.True(communicator.Start());
             try
             {
@@ -77,11 +81,42 @@ namespace KeyboardPlugins.Tests
                     Assert.Equal(-1.0, move.Tilt);
                     Assert.Equal(0.25, move.TiltSpeed);
                 }
+                // The keyboard closed its side: the connection is let go, so that a reconnect takes it back.
+                Assert.True(SpinWait.SpinUntil(() => disconnected, 5000));
             }
             finally
             {
                 communicator.Stop();
             }
+        }
+
+        /// <summary>Reconnects as the reconnect timer does.</summary>
+        private class ReconnectingKeyboard : PanasonicWVCU950TcpDataCommunicator
+        {
+            public ReconnectingKeyboard(KeyboardPluginConfiguration config) : base(config)
+            {
+            }
+
+            public bool ReconnectNow()
+            {
+                return Reconnect();
+            }
+        }
+
+        [Fact]
+        public void StopDuringAReconnectLeavesThePortClosed()
+        {
+            KeyboardPluginConfiguration config = new KeyboardPluginConfiguration();
+            ReconnectingKeyboard communicator = new ReconnectingKeyboard(config);
+            int port = FreePort();
+            ((TcpCommunicationSettings)communicator.DataCommunicatorSettings).PortNumber = port;
+            config.DataCommunicator = communicator;
+            Assert.True(communicator.Start());
+            Task<bool> reconnect = Task.Run(() => communicator.ReconnectNow());
+            Thread.Sleep(500);
+            communicator.Stop();
+            Assert.False(reconnect.Result);
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port).Close());
         }
 
         /// <summary>Hands text to HandleRawData as the serial port's input thread does.</summary>

@@ -94,6 +94,38 @@ namespace KeyboardPlugins.Tests
             Options(nextStart).Close();
         }
 
+        /// <summary>The grid's handler of a cell that the user leaves, as WinForms calls it.</summary>
+        private static void Leave(Control page, string handler, DataGridView grid, int column, int row)
+        {
+            typeof(ActionsMappingSettingsUI).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Find<ActionsMappingSettingsUI>(page).Single(), new object[] { grid, new DataGridViewCellEventArgs(column, row) });
+        }
+
+        [Fact]
+        public void PassingThroughTheGroupAndActionCellsKeepsTheMapping()
+        {
+            PelcoKBD300ADefinition keyboard = new PelcoKBD300ADefinition();
+            keyboard.Init();
+            KeyboardPluginConfigurationBase config = keyboard.CreateKeyboardPluginConfiguration();
+            config.SetKeyNameActionNameMapping("5", "Browse.Next", string.Empty);
+            Options(keyboard).SavePluginConfiguration(config);
+            OptionsDialogUserControl page = Options(keyboard).GenerateUserControl();
+            Options(keyboard).Init();
+            DataGridView keys = Find<DataGridView>(page).Single(grid => grid.Columns.Contains("DisplayText"));
+            DataGridView numbers = Find<DataGridView>(page).Single(grid => !grid.Columns.Contains("DisplayText"));
+            DataGridViewRow mapped = keys.Rows.Cast<DataGridViewRow>().First(row => row.Cells[1].Value as string != null && row.Cells[1].Value as string != string.Empty);
+            object action = mapped.Cells[2].Value;
+            mapped.Cells[3].Value = "Custom";
+
+            Leave(page, "_actionsDataGridView_CellValidated", keys, 1, mapped.Index);
+            Leave(page, "_actionsDataGridView_CellValidated", keys, 2, mapped.Index);
+            Leave(page, "_numberMappingsDataGridView_CellValidated", numbers, 1, 0);
+            Assert.Equal(action, mapped.Cells[2].Value);
+            Assert.Equal("Custom", mapped.Cells[3].Value);
+            Assert.Equal("Browse.Next", numbers.Rows[0].Cells[2].Value);
+            Options(keyboard).Close();
+        }
+
         [Fact]
         public void SwitchingTheProfileShowsAndStoresTheSharedConfiguration()
         {

@@ -58,7 +58,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
         {
             get
             {
-                return KeyInfo.KeyName.ToUpper() != "PRODUCTCODE"; 
+                return KeyInfo.KeyName.ToUpper() == "PRODUCTCODE"; 
             }
         }
 

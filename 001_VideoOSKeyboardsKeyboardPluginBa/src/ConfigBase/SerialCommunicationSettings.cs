@@ -108,6 +108,10 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
                 communicationSettings = (XmlNode)xmlDocument.CreateElement("CommunicationSettings");
                 rootElement.AppendChild(communicationSettings);
             }
+            else
+            {
+                communicationSettings.RemoveAll();
+            }
 
             XmlElement el = xmlDocument.CreateElement("PortName");
             el.InnerText = PortName;

@@ -38,6 +38,10 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
                 communicationSettings = xmlDocument.CreateElement(Constants.CommunicatorSettingsTag);
                 rootElement.AppendChild(communicationSettings);
             }
+            else
+            {
+                communicationSettings.RemoveAll();
+            }
 
             XmlElement el = xmlDocument.CreateElement(Constants.PORTNUMBER_KEY);
             el.InnerText = PortNumber.ToString();

@@ -479,6 +479,8 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                 // Fixed 2 s pause between closing and reconnecting; it blocks the calling thread
                 // for that time.
                 System.Threading.Thread.Sleep(2000);
+                if (this._stopFlag)
+                    return false;
 
                 // Raw data queued from the old connection is discarded before the new one starts
                 // delivering.
@@ -603,8 +605,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
 
         /// <summary>
         /// If the queue is emptied between HasInputInQueue and this call, for example by
-        /// Reconnect's ClearInputQueue, Dequeue throws. The exception is logged and null is
-        /// returned, and HandleReceivedData still passes that null to HandleRawData.
+        /// Reconnect's ClearInputQueue, null is returned and HandleReceivedData skips it.
         /// </summary>
         private object PopInputFromQueue()
         {
@@ -614,7 +615,8 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
             {
                 _inputDataLocker.EnterReadLock();
 
-                mi = _inputMessageQueue.Dequeue();
+                if (_inputMessageQueue.Count > 0)
+                    mi = _inputMessageQueue.Dequeue();
             }
             catch (Exception ex)
             {
@@ -672,6 +674,8 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                 }
 
                 object mi = this.PopInputFromQueue();
+                if (mi == null)
+                    continue;
 
                 try
                 {

@@ -131,6 +131,10 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                         OnMessageReceived(bytesCount);
                         BeginRead();
                     }
+                    else
+                    {
+                        Close();
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -62,7 +62,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.PluginBase
                     _pluginDefinition.TriggerPluginConfigurationChangedEvent();
                 }
             }
-            return true;
+            return string.IsNullOrEmpty(_lastSaveErrorText);
         }
 
         public override string GetLastSaveError()

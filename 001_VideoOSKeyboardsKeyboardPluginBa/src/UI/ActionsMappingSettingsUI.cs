@@ -147,6 +147,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
                 if (displayTextCell != null)
                 {
                     displayTextCell.Value = LimitDisplayTextSize(displayText);
+                    displayTextCell.Tag = actionCell.Value;
                 }
             }
             catch (Exception ex)
@@ -245,7 +246,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
                     DataGridViewComboBoxCell actionCell = (DataGridViewComboBoxCell)row.Cells[2];
                     string fullGroupName = row.Cells[1].Value as string;
                     List<IAction> actionList = Global.GetGroupActions(fullGroupName);
-                    ShowOneAction(actionCell, null, actionList);
+                    ShowOneAction(actionCell, FindActionFromActionList(actionCell.Value as string, actionList), actionList);
                 }
                 catch (Exception ex)
                 {
@@ -262,10 +263,11 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.UI
                 {
                     DataGridViewRow row = gridView.Rows[rowIndex];
                     DataGridViewTextBoxCell displayTextCell = row.Cells[3] as DataGridViewTextBoxCell;
-                    if (displayTextCell != null)
+                    if (displayTextCell != null && !Equals(displayTextCell.Tag, row.Cells[2].Value))
                     {
                         // everytime an action changed we need to reset the displaytext to empty first since
                         // user might have changed back to plugin without typing on the text box
+                        displayTextCell.Tag = row.Cells[2].Value;
                         displayTextCell.Value = string.Empty;
 
                         DataGridViewComboBoxCell actionCell = (DataGridViewComboBoxCell)row.Cells[2];
