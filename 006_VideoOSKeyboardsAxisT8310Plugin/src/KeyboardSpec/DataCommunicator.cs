@@ -166,7 +166,7 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
             }
             else
             {
-                _blinkTimer.Enabled = false;
+                ((Timer)sender).Enabled = false;
                 SetBackLights(false);
             }
         }

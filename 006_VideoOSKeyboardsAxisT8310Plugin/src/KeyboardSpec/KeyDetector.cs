@@ -94,7 +94,7 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
 			var name = key.ToString();
             if (!_keyNamePatternPairs.ContainsKey(name))
             {
-                _keyNamePatternPairs.Add(name, null);
+                _keyNamePatternPairs.Add(name, new Regex("^" + name + "$"));
                 if (visible)
                 {
                     _visibleKeyNames.Add(name);
