@@ -1,3 +1,4 @@
+using System.Reflection;
 using VideoOS.Keyboards.KeyboardPluginBase;
 using VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec;
 using Xunit;
@@ -57,6 +58,14 @@ namespace KeyboardPlugins.Tests
             Assert.Equal("1", TestClient.Application.SelectedView.Shortcut);
             port.Receive("3Ma");
             Assert.Equal("3", TestClient.Application.SelectedView.Shortcut);
+        }
+
+        [Fact]
+        public void FrameDecodedBeforeTheKeyListWasReadGivesItsKey()
+        {
+            // As in a new process where keyboard data comes before anything read the key list.
+            typeof(KeyDetector).GetField("_keyNamePatternPairs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.Equal("CAM", KeyDetector.GetKeyCommand("5#").KeyInfo.KeyName);
         }
     }
 }

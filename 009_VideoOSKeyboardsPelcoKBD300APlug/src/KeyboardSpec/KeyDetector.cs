@@ -103,9 +103,9 @@ namespace VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec
         private static string GetMatchedKeyName(string input, out int number)
         {
             number = 0;
-            foreach (string keyName in _keyNamePatternPairs.Keys)
+            foreach (string keyName in KeyNamePatternPairs.Keys)
             {
-                Regex regex = _keyNamePatternPairs[keyName];
+                Regex regex = KeyNamePatternPairs[keyName];
                 if (regex != null)
                 {
                     Match match = regex.Match(input);
