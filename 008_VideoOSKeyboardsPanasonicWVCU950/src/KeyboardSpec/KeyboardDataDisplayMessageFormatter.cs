@@ -47,13 +47,13 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 				{
 					action = PtzShuttleHoldAction.HoldAction;
 					keyName = "HOLD";
-					formatted = BuildDisplayToLED("03");
+					formatted += BuildDisplayToLED("03");
 				}
 				else if (keyCommandBase != null && keyCommandBase.KeyInfo.IsOn)
 				{
 					if (keyCommandBase.Action is PtzShuttleHoldAction)
 					{
-						formatted = BuildDisplayToLED(PtzShuttleHoldAction.IsOnHold ? "03" : "00");
+						formatted += BuildDisplayToLED(PtzShuttleHoldAction.IsOnHold ? "03" : "00");
 					}
 					keyName = keyCommandBase.DisplayName;
 					action = keyCommandBase.Action;

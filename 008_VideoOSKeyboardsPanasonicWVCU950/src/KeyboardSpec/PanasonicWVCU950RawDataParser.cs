@@ -23,7 +23,10 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 		public void HandleData(string data)
 		{
 			AppendData(data);
-			ProcessData();
+			lock (_locker)
+			{
+				ProcessData();
+			}
 		}
 
 		private void AppendData(string input)
