@@ -113,7 +113,7 @@ namespace KeyboardPlugins.Tests
             Options(keyboard).Init();
             DataGridView keys = Find<DataGridView>(page).Single(grid => grid.Columns.Contains("DisplayText"));
             DataGridView numbers = Find<DataGridView>(page).Single(grid => !grid.Columns.Contains("DisplayText"));
-            DataGridViewRow mapped = keys.Rows.Cast<DataGridViewRow>().First(row => row.Cells[1].Value as string != null && row.Cells[1].Value as string != string.Empty);
+            DataGridViewRow mapped = keys.Rows.Cast<DataGridViewRow>().First(row => !string.IsNullOrEmpty(row.Cells[1].Value as string));
             object action = mapped.Cells[2].Value;
             mapped.Cells[3].Value = "Custom";
 
