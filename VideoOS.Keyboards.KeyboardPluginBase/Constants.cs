@@ -52,7 +52,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
         public const string ActionNameTag = "ActionFullName";
 
         public const string ActionDisplayTextTag = "ActionDisplayText";
-        public const string NoActinString = "No Action";
+        public const string NoActionString = "No Action";
 
         public const string CommunicationIndexTag = "CommunicationIndex"; //For CommunicateSettingsForm.
         public const string PortNameTag = "PortName"; //For serial communication, e.g. COM1.

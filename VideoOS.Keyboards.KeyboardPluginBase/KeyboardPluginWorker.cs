@@ -40,7 +40,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
                     if (_dataCommObj == null)
                     {
                         _dataCommObj = _config.DataCommunicator;
-                        _dataCommObj.DataReceived += new EventHandler<VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators.DataReceivedEventArgs>(_receiver_DataReceived);
+                        _dataCommObj.DataReceived += new EventHandler<VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators.DataReceivedEventArgs>(_dataCommObj_DataReceived);
                     }
                 }
                 else
@@ -69,7 +69,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
         private KeyboardPluginConfigurationBase _config;
         private DataHandler _handler;
 
-        private void _receiver_DataReceived(object sender, VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators.DataReceivedEventArgs args)
+        private void _dataCommObj_DataReceived(object sender, VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators.DataReceivedEventArgs args)
         {
             DataHandler dataHandler = KeyboardCommandHandler;
 
@@ -102,7 +102,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
             if (_dataCommObj != null)
             {
                 _dataCommObj.Stop();
-                _dataCommObj.DataReceived -= new EventHandler<VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators.DataReceivedEventArgs>(_receiver_DataReceived);
+                _dataCommObj.DataReceived -= new EventHandler<VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators.DataReceivedEventArgs>(_dataCommObj_DataReceived);
                 _dataCommObj = null;
             }
         }

@@ -40,18 +40,18 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
             }
         }
 
-        private Camera FindCamera(string index)
+        private Camera FindCamera(string shortcut)
         {
             Camera cameraInfo = null;
-            ControllerManager contollerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
-            CameraContentType.CameraViewItem selectedViewItem = contollerMgr.ApplicationController.SelectedViewItem as CameraContentType.CameraViewItem;
+            ControllerManager controllerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
+            CameraContentType.CameraViewItem selectedViewItem = controllerMgr.ApplicationController.SelectedViewItem as CameraContentType.CameraViewItem;
 
             if (null == selectedViewItem)
                 return null;
 
             foreach (Camera camera in ControllerManager.ApplicationController.SystemInformation.ServerConfiguration.AllCameras)
             {
-                if (index.Equals(camera.Shortcut))
+                if (shortcut.Equals(camera.Shortcut))
                 {
                     cameraInfo = camera;
                     break;

@@ -41,8 +41,8 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
         private int FindSelectedViewShortcut()
         {
             int shortcut = -2;
-            ControllerManager contollerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
-            View selectedView = contollerMgr.ApplicationController.SelectedView; 
+            ControllerManager controllerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
+            View selectedView = controllerMgr.ApplicationController.SelectedView; 
 
             if (null == selectedView)
                 return shortcut;
@@ -75,12 +75,12 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
 
         internal void SelectView(View view)
         {
-            ControllerManager contollerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
+            ControllerManager controllerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
 
-            if (null != view && view != contollerMgr.ApplicationController.SelectedView)
+            if (null != view && view != controllerMgr.ApplicationController.SelectedView)
             {
                 Logger.LogDebug(string.Format("Invoke SelectViewAction action(view.FullDisplayName : {0};) ", view.FullDisplayName));
-                contollerMgr.ApplicationController.SelectedView = view;
+                controllerMgr.ApplicationController.SelectedView = view;
             }
         }
 
@@ -89,12 +89,12 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
             if (null == ControllerManager.ApplicationController.Configuration)
                 return;
 
-            ControllerManager contollerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
+            ControllerManager controllerMgr = ControllerManager.MultiWindowController.GetGlobalSelectedWindowControllerManager();
 
-            if (_selectedView != contollerMgr.ApplicationController.SelectedView)
+            if (_selectedView != controllerMgr.ApplicationController.SelectedView)
             {
                 Reset();
-                _selectedView = contollerMgr.ApplicationController.SelectedView;
+                _selectedView = controllerMgr.ApplicationController.SelectedView;
             }
 
             if (SelectMonTypes.NextMon == _type)

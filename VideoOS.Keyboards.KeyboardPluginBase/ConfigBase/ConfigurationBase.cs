@@ -105,23 +105,23 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
             }
         }
 
-        public IAction MatchAssignedAction(KeyCommandBase csb)
+        public IAction MatchAssignedAction(KeyCommandBase command)
         {
             IAction matchedAction = null;
-            if (csb != null && !csb.IsUnknown)
+            if (command != null && !command.IsUnknown)
             {
                 try
                 {
-                    matchedAction = GetActionByKeyName(csb.KeyInfo.KeyName);
+                    matchedAction = GetActionByKeyName(command.KeyInfo.KeyName);
                     
                     // if it is Generic Command, then look up the action mapped to the number itself
-                    if (matchedAction is GenericCommandAction && csb.KeyInfo.Number >= 0)
+                    if (matchedAction is GenericCommandAction && command.KeyInfo.Number >= 0)
                     {
-                        matchedAction = GetActionByKeyName(csb.KeyInfo.Number.ToString());
-                        Logger.LogDebug(string.Format("Generic Number: {0} --> Action Name: {1} ", csb.KeyInfo.Number, matchedAction != null ? matchedAction.FullName : "Null"));
-                        csb.KeyInfo.Number = 0;
+                        matchedAction = GetActionByKeyName(command.KeyInfo.Number.ToString());
+                        Logger.LogDebug(string.Format("Generic Number: {0} --> Action Name: {1} ", command.KeyInfo.Number, matchedAction != null ? matchedAction.FullName : "Null"));
+                        command.KeyInfo.Number = 0;
                     }
-                    if (matchedAction != null && csb.IsPreviousCommandShift)
+                    if (matchedAction != null && command.IsPreviousCommandShift)
                     {
                         string matchedActionName = matchedAction.FullName;
                         matchedAction = ShiftAction(matchedAction);

@@ -131,7 +131,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
 
             if (settingNode != null)
             {
-                DeserializeCommnicatorSettings(settingNode);
+                DeserializeCommunicatorSettings(settingNode);
                 DeserializeJoystick(settingNode);
                 DeserializeCommands(settingNode);
             }
@@ -162,17 +162,17 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
                 XmlElement joystickElement = xmlDocument.CreateElement("Joystick");
                 rootElement.AppendChild(joystickElement);
 
-                XmlElement joystickFlipTiltElement = xmlDocument.CreateElement("FlipTilt");
-                joystickFlipTiltElement.InnerText = FlipTilt? "1" : "0";
-                joystickElement.AppendChild(joystickFlipTiltElement);
+                XmlElement itemElement = xmlDocument.CreateElement("FlipTilt");
+                itemElement.InnerText = FlipTilt? "1" : "0";
+                joystickElement.AppendChild(itemElement);
 
-                joystickFlipTiltElement = xmlDocument.CreateElement("PanTiltSensitivity");
-                joystickFlipTiltElement.InnerText = PanTiltSensitivity.ToString();
-                joystickElement.AppendChild(joystickFlipTiltElement);
+                itemElement = xmlDocument.CreateElement("PanTiltSensitivity");
+                itemElement.InnerText = PanTiltSensitivity.ToString();
+                joystickElement.AppendChild(itemElement);
 
-                joystickFlipTiltElement = xmlDocument.CreateElement("ZoomSensitivity");
-                joystickFlipTiltElement.InnerText = ZoomSensitivity.ToString();
-                joystickElement.AppendChild(joystickFlipTiltElement);
+                itemElement = xmlDocument.CreateElement("ZoomSensitivity");
+                itemElement.InnerText = ZoomSensitivity.ToString();
+                joystickElement.AppendChild(itemElement);
             }
             catch { }
         }
@@ -210,7 +210,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
         #endregion
 
         #region Deserialization internals
-        private void DeserializeCommnicatorSettings(XmlNode settingNode)
+        private void DeserializeCommunicatorSettings(XmlNode settingNode)
         {
             XmlNode communicatorSettingsNode = null;
             try

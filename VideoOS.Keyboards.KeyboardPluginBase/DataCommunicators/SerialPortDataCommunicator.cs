@@ -204,19 +204,19 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
             try
             {
                 int bytes = 0;
-                byte[] rawData2 = null;
+                byte[] rawData = null;
                 if (_serialPort != null)
                 {
                     lock (_locker)
                     {
                         // Retrieve number of bytes in the buffer
-                        rawData2 = new byte[_serialPort.BytesToRead];
+                        rawData = new byte[_serialPort.BytesToRead];
                         // Read data in one go
-                        bytes = _serialPort.Read(rawData2, 0, rawData2.Length);
+                        bytes = _serialPort.Read(rawData, 0, rawData.Length);
                     }
                 }
                 if (bytes > 0)
-                    return rawData2;
+                    return rawData;
             }
             catch (Exception e)
             {
