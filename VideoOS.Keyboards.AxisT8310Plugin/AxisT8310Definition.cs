@@ -159,7 +159,7 @@ namespace VideoOS.Keyboards.AxisT8310Plugin
             get { return _itemNodes; }
         }
 
-        private UserControl _treeNodeInofUserControl = null;
+        private UserControl _treeNodeInfoUserControl = null;
 
         /// <summary>
         /// Generate user control to be displayed in right side panel when a keyboard item is selected in the navigation tree
@@ -167,8 +167,8 @@ namespace VideoOS.Keyboards.AxisT8310Plugin
         /// <returns>UserControl</returns>
         public override UserControl GenerateUserControl()
         {
-            _treeNodeInofUserControl = new UserControl();
-            return _treeNodeInofUserControl;
+            _treeNodeInfoUserControl = new UserControl();
+            return _treeNodeInfoUserControl;
         }
 
         /// <value>Is the user control expected to fill the entire panel</value>

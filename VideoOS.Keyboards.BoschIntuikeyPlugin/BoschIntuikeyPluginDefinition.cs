@@ -36,7 +36,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin
         private List<SidePanelPlugin> _sidePanelPlugins = new List<SidePanelPlugin>();
         private List<string> _messageIdStrings = new List<string>();
         private List<SecurityAction> _securityActions = new List<SecurityAction>();
-        private System.Windows.Forms.UserControl _treeNodeInofUserControl;
+        private System.Windows.Forms.UserControl _treeNodeInfoUserControl;
 
         #endregion
 
@@ -214,8 +214,8 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin
 		{
             // Each call creates a new empty control and overwrites the field, which holds only the
             // most recent one.
-            _treeNodeInofUserControl = new System.Windows.Forms.UserControl();
-            return _treeNodeInofUserControl;
+            _treeNodeInfoUserControl = new System.Windows.Forms.UserControl();
+            return _treeNodeInfoUserControl;
 		}
 
 		/// <summary>

@@ -36,7 +36,7 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin
         private List<SidePanelPlugin> _sidePanelPlugins = new List<SidePanelPlugin>();
         private List<string> _messageIdStrings = new List<string>();
         private List<SecurityAction> _securityActions = new List<SecurityAction>();
-        private UserControl _treeNodeInofUserControl;
+        private UserControl _treeNodeInfoUserControl;
 
         static PanasonicWVCU950Definition()
         {
@@ -138,8 +138,8 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin
 
         public override UserControl GenerateUserControl()
         {
-            _treeNodeInofUserControl = new UserControl();
-            return _treeNodeInofUserControl;
+            _treeNodeInfoUserControl = new UserControl();
+            return _treeNodeInfoUserControl;
         }
 
         public override bool UserControlFillEntirePanel

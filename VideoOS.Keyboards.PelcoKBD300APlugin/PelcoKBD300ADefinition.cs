@@ -203,11 +203,11 @@ namespace VideoOS.Keyboards.PelcoKBD300APlugin
         /// <returns></returns>
         public override UserControl GenerateUserControl()
         {
-            _treeNodeInofUserControl = new UserControl();
-            return _treeNodeInofUserControl;
+            _treeNodeInfoUserControl = new UserControl();
+            return _treeNodeInfoUserControl;
         }
 
-        private UserControl _treeNodeInofUserControl;
+        private UserControl _treeNodeInfoUserControl;
 
 
         /// <summary>

@@ -278,9 +278,9 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
 			OnKeyAction(keyName, (int)KeyCommandType.CommandType.Analog, jogDialId, (int)dialState, true);
 		}
 
-		private void jogDial_JogMove(int jogDialId, int joggState)
+		private void jogDial_JogMove(int jogDialId, int jogState)
 		{
-			string keyName = T8310KeyCommand.GetJogDialJogKeyNameByJogState(joggState);
+			string keyName = T8310KeyCommand.GetJogDialJogKeyNameByJogState(jogState);
 			OnKeyAction(keyName, (int)KeyCommandType.CommandType.Analog, jogDialId, 0, true);
 		}
 

@@ -24,9 +24,9 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
 			return keyName.ToString();
 		}
 
-		static public string GetJogDialJogKeyNameByJogState(int joggState)
+		static public string GetJogDialJogKeyNameByJogState(int jogState)
 		{
-			var keyName = joggState > 0 ? T8310KeyCodes.JOGDIAL_JOG_PLUS : T8310KeyCodes.JOGDIAL_JOG_MINUS;
+			var keyName = jogState > 0 ? T8310KeyCodes.JOGDIAL_JOG_PLUS : T8310KeyCodes.JOGDIAL_JOG_MINUS;
 			return keyName.ToString();
 		}
 

@@ -37,7 +37,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
         /// Codes 0x21 and 0x80 to 0x82 are declared but never added to the table, so they resolve
         /// to Unknown.
         /// </summary>
-        private const byte MONINTORKEY = 0x20;
+        private const byte MONITORKEY = 0x20;
         private const byte PRODUCTKEY = 0x21;
         private const byte CLEARKEY = 0x22;
         private const byte IRISAKEY = 0x23;
@@ -163,7 +163,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
             AddNewKeystruct(RIGHTSOFTKEY6,KeyCodes.RIGHTSOFTKEY6);
             AddNewKeystruct(RIGHTSOFTKEY7,KeyCodes.RIGHTSOFTKEY7);
 
-            AddNewKeystruct(MONINTORKEY, KeyCodes.MON);
+            AddNewKeystruct(MONITORKEY, KeyCodes.MON);
 
             AddNewKeystruct(IRISAKEY, KeyCodes.IRIS_PLUS);
             AddNewKeystruct(IRISBKEY, KeyCodes.IRIS_MINUS);

@@ -125,17 +125,17 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 			AddNewKeystruct(KeyCodes.SHUTTLE_STOP, string.Format(Constants.JogShuttlePattern, "0", "00"));
 		}
 
-		private static void AddNewKeystruct(KeyCodes key, string parrern)
+		private static void AddNewKeystruct(KeyCodes key, string pattern)
 		{
-			AddNewKeystruct(key, parrern, true);
+			AddNewKeystruct(key, pattern, true);
 		}
 
-		private static void AddNewKeystruct(KeyCodes key, string parrern, bool visible)
+		private static void AddNewKeystruct(KeyCodes key, string pattern, bool visible)
 		{
 			string keyName = key.ToString();
             if (!_keyNamePatternPairs.ContainsKey(keyName))
             {
-                Regex regexPattern = new Regex(parrern);
+                Regex regexPattern = new Regex(pattern);
 
                 _keyNamePatternPairs.Add(keyName, regexPattern);
 

@@ -58,7 +58,7 @@ namespace VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec
         {
             if (!string.IsNullOrEmpty(_data))
             {
-                int endPosotion = -1;
+                int endPosition = -1;
                 MatchCollection matches = Regex.Matches(_data, Constants.ValidDataPattern);
                 foreach (Match match in matches)
                 {
@@ -69,11 +69,11 @@ namespace VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec
                     {
                         OnDataReceived(keyCommand);
                     }
-                    endPosotion = match.Index + match.Length;
+                    endPosition = match.Index + match.Length;
                 }
-                if (endPosotion > -1)
+                if (endPosition > -1)
                 {
-                    _data = _data.Substring(endPosotion);
+                    _data = _data.Substring(endPosition);
                 }
             }
         }

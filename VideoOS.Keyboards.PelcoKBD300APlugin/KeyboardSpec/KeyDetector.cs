@@ -250,23 +250,23 @@ namespace VideoOS.Keyboards.PelcoKBD300APlugin.KeyboardSpec
         /// Adds the new keystruct.
         /// </summary>
         /// <param name="key">The key.</param>
-        /// <param name="parrern">The parrern.</param>
-        private static void AddNewKeystruct(KeyCodes key, string parrern)
+        /// <param name="pattern">The pattern.</param>
+        private static void AddNewKeystruct(KeyCodes key, string pattern)
         {
-            AddNewKeystruct(key, parrern, true);
+            AddNewKeystruct(key, pattern, true);
         }
 
         /// <summary>
         /// Adds the new keystruct.
         /// </summary>
         /// <param name="key">The key.</param>
-        /// <param name="parrern">The parrern.</param>
-        private static void AddNewKeystruct(KeyCodes key, string parrern, bool visible)
+        /// <param name="pattern">The pattern.</param>
+        private static void AddNewKeystruct(KeyCodes key, string pattern, bool visible)
         {
             string keyName = key.ToString();
             if (!_keyNamePatternPairs.ContainsKey(keyName))
             {
-                _keyNamePatternPairs.Add(keyName, new Regex(parrern));
+                _keyNamePatternPairs.Add(keyName, new Regex(pattern));
                 if (visible && !_visibleKeyNames.ContainsKey(keyName))
                 {
                     _visibleKeyNames.Add(keyName, keyName);
