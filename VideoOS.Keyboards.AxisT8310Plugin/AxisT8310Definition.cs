@@ -77,10 +77,10 @@ namespace VideoOS.Keyboards.AxisT8310Plugin
         {
             _optionsDialogPluginBase =
                 new AxisT8310OptionsDialogPlugin(AxisT8310OptionsDialog, this);
-            _optionsDialogPlugins.Add((OptionsDialogPlugin)_optionsDialogPluginBase);
+            _optionsDialogPlugins.Add(_optionsDialogPluginBase);
 
             _backgroundPluginBase = new AxisT8310BackgroundPlugin(AxisT8310BackgroundPlugin, this);
-            _backgroundPlugins.Add((BackgroundPlugin)_backgroundPluginBase); 
+            _backgroundPlugins.Add(_backgroundPluginBase); 
         }
 
         /// <summary>

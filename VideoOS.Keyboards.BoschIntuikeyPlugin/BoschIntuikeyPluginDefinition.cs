@@ -88,14 +88,12 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin
 			// The base class keeps this instance in its own field, and the list below exposes the
 			// same object to the platform, so both must be set together.
 			_optionsDialogPluginBase = new BoschIntuikeyOptionsDialogPlugin(BoschIntuikeyPluginOptionsDialog, this);
-			// The cast assumes the options dialog plugin derives from OptionsDialogPlugin;
-			// otherwise it throws here during Init.
-			_optionsDialogPlugins.Add((OptionsDialogPlugin)_optionsDialogPluginBase);
+			_optionsDialogPlugins.Add(_optionsDialogPluginBase);
 
 			// Created after the options dialog plugin, but neither constructor is shown to depend
 			// on the other.
 			_backgroundPluginBase = new BoschIntuikeyBackgroundPlugin(BoschIntuikeyPluginBackgroundPlugin, this);
-			_backgroundPlugins.Add((BackgroundPlugin)_backgroundPluginBase);
+			_backgroundPlugins.Add(_backgroundPluginBase);
 		}
 		/// <summary>
 		/// Clears all plugin lists.

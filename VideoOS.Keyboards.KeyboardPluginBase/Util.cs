@@ -59,8 +59,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase
         /// <returns>the negative number.</returns>
         public static byte InvertByte(byte input)
         {
-            byte minus = 0xFF;
-            return (byte)(input ^ minus);
+            return (byte)(input ^ 0xFF);
         }
 
         /// <summary>

@@ -275,7 +275,7 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
 		private void jogDial_ShuttleMove(int jogDialId, int dialState)
 		{
 			string keyName = T8310KeyCommand.GetJogDialShuttleKeyNameByDialState(dialState);
-			OnKeyAction(keyName, (int)KeyCommandType.CommandType.Analog, jogDialId, (int)dialState, true);
+			OnKeyAction(keyName, (int)KeyCommandType.CommandType.Analog, jogDialId, dialState, true);
 		}
 
 		private void jogDial_JogMove(int jogDialId, int jogState)

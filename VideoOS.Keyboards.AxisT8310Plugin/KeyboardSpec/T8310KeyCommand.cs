@@ -33,8 +33,7 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
 		static public string GetJogDialKeyNameByButtonIndex(int buttonIndex)
 		{
 			T8310KeyCodes keyName = T8310KeyCodes.Unknown;
-			int index = buttonIndex;
-			switch (index)
+			switch (buttonIndex)
 			{
 			case 1:
 				keyName = T8310KeyCodes.JOGDIAL_L;
@@ -71,8 +70,7 @@ namespace VideoOS.Keyboards.AxisT8310Plugin.KeyboardSpec
         static public string GetKeypadKeyNameByButtonIndex(int buttonIndex)
         {
 			T8310KeyCodes keyName = T8310KeyCodes.Unknown;
-			int index = buttonIndex;
-			switch (index)
+			switch (buttonIndex)
 			{
 			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9:
 				keyName = T8310KeyCodes.GenericNumber;

@@ -157,7 +157,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
             SetKeyActionMapping(KeyCodes.LEFTSOFTKEY7, "Application.ShowSetup");
             SetKeyActionMapping(KeyCodes.MON, typeof(SelectMonitorAction));
             SetKeyActionMapping(KeyCodes.SHOT, typeof(SelectCameraAction));
-            SetKeyActionMapping(KeyCodes.ENTER, (IAction)GenericCommandAction.Instance);
+            SetKeyActionMapping(KeyCodes.ENTER, GenericCommandAction.Instance);
         }
 
         /// <summary>

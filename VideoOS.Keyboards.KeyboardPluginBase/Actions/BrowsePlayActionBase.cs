@@ -83,12 +83,12 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
             if (key <= d)
             {
                 // Playback key board speed 0 - 64, map to 0 - 1
-                effectiveSpeed = ((double)key / d);
+                effectiveSpeed = (key / d);
             }
             else
             {
                 // Playback key board speed 65 - 128, map to 2 - 128 (assume default client speed is 1 - MaxNorPlaySpeed)
-                effectiveSpeed = ((double)(key - d) / d * config.MaxNorPlaySpeed);
+                effectiveSpeed = ((key - d) / d * config.MaxNorPlaySpeed);
             }
 
             // For example, with MaxPlaySpeed 128 and MaxNorPlaySpeed 128, key 32 gives 32/64 =

@@ -63,7 +63,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
         protected void GoToPreset(string preset)
         {
             IAction PTZAction = ActionsManager.GetAction(typeof(PtzPresetAction));
-            if (null != (object)PTZAction)
+            if (null != PTZAction)
                 this.SafeInvokeAction(PTZAction, new object[] { preset });
             else
                 Logger.LogDebug("GoToPreset: Unable to find action by name: PtzPresetAction");

@@ -22,7 +22,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
 
         public static IAction HoldAction { get; private set; }
 
-        public static bool IsOnHold { get { return null != (object)HoldAction; } }
+        public static bool IsOnHold { get { return null != HoldAction; } }
 
         public void ExecutePtzShuttleHoldAction(KeyCommandBase command, ConfigurationBase config)
         {

@@ -34,7 +34,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
             XmlNode attribute = null;
             try
             {
-                attribute = (XmlNode)node.SelectSingleNode("CommunicationSettings");
+                attribute = node.SelectSingleNode("CommunicationSettings");
             }
             catch
             {
@@ -102,10 +102,10 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.ConfigBase
 
         public override void Serialize(XmlDocument xmlDocument, XmlElement rootElement)
         {
-            XmlNode communicationSettings = (XmlNode)rootElement.SelectSingleNode("CommunicationSettings");
+            XmlNode communicationSettings = rootElement.SelectSingleNode("CommunicationSettings");
             if (communicationSettings == null)
             {
-                communicationSettings = (XmlNode)xmlDocument.CreateElement("CommunicationSettings");
+                communicationSettings = xmlDocument.CreateElement("CommunicationSettings");
                 rootElement.AppendChild(communicationSettings);
             }
             else

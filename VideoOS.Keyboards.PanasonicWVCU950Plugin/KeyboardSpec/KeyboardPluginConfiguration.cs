@@ -127,7 +127,7 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
             SetKeyActionMapping(KeyCodes.F1, "Application.ShowLive");
             SetKeyActionMapping(KeyCodes.F2, "Application.ShowBrowse");
             SetKeyActionMapping(KeyCodes.F3, "Application.ShowSetup");
-            SetKeyActionMapping(KeyCodes.ENTER, (IAction) GenericCommandAction.Instance);
+            SetKeyActionMapping(KeyCodes.ENTER, GenericCommandAction.Instance);
         }
 
         private void SetKeyActionMapping(KeyCodes key)
