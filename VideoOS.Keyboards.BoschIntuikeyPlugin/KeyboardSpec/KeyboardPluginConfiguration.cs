@@ -65,32 +65,32 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
         /// </summary>
         public override int MaxPanSpeed
         {
-            get { return 15; }
+            get { return Constants.MaxPanSpeed; }
         }
 
         public override int MaxTiltSpeed
         {
-            get { return 15; }
+            get { return Constants.MaxTiltSpeed; }
         }
 
         public override int MaxZoomSpeed
         {
-            get { return 7; }
+            get { return Constants.MaxZoomSpeed; }
         }
 
         public override int MaxPlaySpeed
         {
-            get { return 6; }
+            get { return Constants.MaxPlaySpeed; }
         }
 
         public override int MaxNorPlaySpeed
         {
-            get { return 20; }
+            get { return Constants.MaxNorPlaySpeed; }
         }
 
         public override int MaxShutterSpeed
         {
-            get { return 8; }
+            get { return Constants.MaxShutterSpeed; }
         }
 
         public override string ConfigPath

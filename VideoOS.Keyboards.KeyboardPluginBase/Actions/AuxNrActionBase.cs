@@ -40,7 +40,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.Actions
 
             // Only outputs 1 to 8 are accepted; 0 (no number typed) and anything above 8 are
             // logged and ignored.
-            if (auxNb > 0 && auxNb <= 8)
+            if (auxNb > 0 && auxNb <= Constants.MaxAuxNr)
             {
                 Logger.LogDebug(string.Format("Invoke PTZAux action(aux: {0}; ) ", auxNb));
 

@@ -406,7 +406,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
             {
                 // Seconds between connection checks. An override that returns 0 or less means no
                 // timer is created, so a dropped connection is never retried automatically.
-                return 30;
+                return Constants.CONNECT_CHECK_INTERVAL;
             }
         }
 

@@ -47,7 +47,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                 return false;
             }
 
-            _buffer = new byte[1024];//Receive buffer
+            _buffer = new byte[Constants.DEFAULT_RECEIVE_BUFFERSIZE];//Receive buffer
 
             return true;
         }
@@ -89,7 +89,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                     _tcpClient = Listener.EndAcceptTcpClient(iar);
                     base.LogDebug("Connect(): TcpClient instance is created.");
                     _stream = _tcpClient.GetStream();
-                    _stream.ReadTimeout = 1000 * 60 * 60;//Timeout: 60min
+                    _stream.ReadTimeout = Constants.DEFAULT_READTIMEOUT_INTERVAL;//Timeout: 60min
                     OnConnectionStateChanged(ConnectionState.Connected);
 
                     BeginRead();
@@ -108,7 +108,7 @@ namespace VideoOS.Keyboards.KeyboardPluginBase.DataCommunicators
                 if (!_stopFlag)
                 {
                     if (null != _stream && _stream.CanRead)
-                        _stream.BeginRead(_buffer, 0, 1024, new AsyncCallback(ReadCallback), null);
+                        _stream.BeginRead(_buffer, 0, Constants.DEFAULT_RECEIVE_BUFFERSIZE, new AsyncCallback(ReadCallback), null);
                 }
             }
             catch (Exception ex)
