@@ -303,7 +303,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
 
                         // Row 6 reaches y=230. Any row beyond that would make Convert.ToByte
                         // throw, and the whole row would be dropped through the catch.
-                        if (IntuikeyTerminalModeDLL.PrintSoftKey(default(CharSet), 0, Convert.ToByte(lineNum * 35 + (i * 10)), displayString, ref msgInfo))
+                        if (IntuikeyTerminalModeDLL.PrintSoftKey(default(IntuikeyCharSet), 0, Convert.ToByte(lineNum * 35 + (i * 10)), displayString, ref msgInfo))
                         {
                             WriteToIntuikey(msgInfo);
                         }
@@ -445,7 +445,7 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
 
                 MessageInfo msgInfo = new MessageInfo();
 
-                if (IntuikeyTerminalModeDLL.PrintStatus(default(CharSet), 0, startY, displayString, ref msgInfo))
+                if (IntuikeyTerminalModeDLL.PrintStatus(default(IntuikeyCharSet), 0, startY, displayString, ref msgInfo))
                 {
                     WriteToIntuikey(msgInfo);
                 }

@@ -26,10 +26,10 @@ namespace VideoOS.Keyboards.BoschIntuikeyPlugin.KeyboardSpec
         internal static extern bool DrawBoxOnSoftkey(byte x1, byte y1, byte x2, byte y2, ref MessageInfo msgInfo);
 
         [DllImport(LibraryName)]
-        internal static extern bool PrintSoftKey(CharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
+        internal static extern bool PrintSoftKey(IntuikeyCharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
 
         [DllImport(LibraryName)]
-        internal static extern bool PrintStatus(CharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
+        internal static extern bool PrintStatus(IntuikeyCharSet charSet, byte x, byte y, string text, ref MessageInfo msgInfo);
 
         internal static bool ParseMessageInfoPacket(MessageInfo msgInfo, ref ResponseInfo responseInfo)
         {
