@@ -8,15 +8,15 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 	public class PanasonicWVCU950RawDataParser
 	{
 		#region MEMBERS
-		private DataCommunicatorBase _dataHandler;
+		private DataCommunicatorBase _dataCommunicator;
 		private string _data = string.Empty;
 		private object _locker = new object();
 		#endregion
 
 		#region CONSTRUCTOR
-		public PanasonicWVCU950RawDataParser(DataCommunicatorBase dataHandler)
+		public PanasonicWVCU950RawDataParser(DataCommunicatorBase dataCommunicator)
 		{
-			_dataHandler = dataHandler;
+			_dataCommunicator = dataCommunicator;
 		}
 		#endregion
 
@@ -48,7 +48,7 @@ namespace VideoOS.Keyboards.PanasonicWVCU950Plugin.KeyboardSpec
 
                     KeyCommandBase parsedKeyCommand = ParseData(rawStr);
 
-					_dataHandler.OnDataReceived(parsedKeyCommand);
+					_dataCommunicator.OnDataReceived(parsedKeyCommand);
 					lastMatchIndex = match.Index + match.Length;
 				}
 
